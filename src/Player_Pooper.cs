@@ -1,0 +1,31 @@
+using UnityEngine;
+
+
+public class Player_Pooper : MonoBehaviour
+{
+	Player_Master pMaster;
+
+    private void OnEnable()
+    {
+		SetInitialRefernces();
+		// The handler is removed in OnDisable by an equal delegate, so enable and disable stay
+		// paired.
+		pMaster.PlayerPoopEvent += new Player_Master.GeneralEventHandler(PlayPoopEffect);
+    }
+
+    private void OnDisable()
+    {
+		pMaster.PlayerPoopEvent -= new Player_Master.GeneralEventHandler(PlayPoopEffect);
+	}
+
+	//method(s) for calling by PlayerPoop
+	private void PlayPoopEffect()
+    {
+		GetComponent<ParticleSystem>().Play();
+	}
+
+	private void SetInitialRefernces()
+    {
+		pMaster = Player_Master.instance;
+	}
+}
