@@ -116,8 +116,8 @@ public static class Game
                 if (row.gameObject.activeSelf)
                     Console.WriteLine($"  {row.Find("posText").GetComponent<Text>().text,-5}{row.Find("scoreText").GetComponent<Text>().text,6}   y {((RectTransform)row).anchoredPosition.y + 0:0}");
         Show("bars", Object.FindObjectsOfType<Image>().Select(i => $"{i.gameObject.name} {i.fillAmount:0.00}"));
-        Show("panels", panels.Where(p => p && p.activeInHierarchy).Select(p => p.name));
-        Show("buttons", buttons.Where(b => b.Value.shown && b.Value.shown.activeInHierarchy).Select(b => b.Key));
+        Show("panels", panels.Where(p => p.activeInHierarchy).Select(p => p.name));
+        Show("buttons", buttons.Where(b => b.Value.shown.activeInHierarchy).Select(b => b.Key));
         if (Player_Master.instance)
             Console.WriteLine("bird " + At(Player_Master.instance.transform)
                 + (Player_Master.instance.GetComponentInChildren<Animator>().GetBool("Flapping") ? ", flapping" : ""));
@@ -154,8 +154,9 @@ public static class Game
 
     static void Show(string what, IEnumerable<string> items)
     {
-        if (items.Any())
-            Console.WriteLine(what + ": " + string.Join(", ", items));
+        List<string> shown = items.ToList();
+        if (shown.Count > 0)
+            Console.WriteLine(what + ": " + string.Join(", ", shown));
     }
 
     static void Begin(string name)

@@ -45,10 +45,12 @@ public class GameTests : IDisposable
     static Player_Stats Stats => Player_Stats.instance;
     static Transform Bird => Player_Master.instance.transform;
 
+    /// <summary>
+    /// Copies a prefab of the scene, as its spawners do.
+    /// </summary>
     static GameObject Spawn(string prefab, float x, float y) =>
-        Object.Instantiate(Object.FindObjectsOfType<Object_Spawner>()[0].prefabsToSpawn.Concat(new[] { Bird.GetComponent<Player_Movement>().poopObject })
-            .Concat(Object.FindObjectsOfType<Spawner_Coordinator>()[0].SpawnerObjects[1].GetComponent<Object_Spawner>().prefabsToSpawn)
-            .First(p => p.name == prefab), new Vector3(x, y, 0), Quaternion.identity);
+        Object.Instantiate(Object.FindObjectsOfType<Spawner_Coordinator>()[0].SpawnerObjects[1].GetComponent<Object_Spawner>().prefabsToSpawn
+            .Append(Bird.GetComponent<Player_Movement>().poopObject).First(p => p.name == prefab), new Vector3(x, y, 0), Quaternion.identity);
 
     [Fact]
     public void ReturnOpensTheInstructionsThenStartsPlayWhileTheCameraTurns()
