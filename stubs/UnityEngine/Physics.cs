@@ -67,13 +67,14 @@ namespace UnityEngine
             }
 
             BoxCollider[] colliders = Object.FindObjectsOfType<BoxCollider>();
+            Rigidbody[] bodies = colliders.Select(c => c.GetComponent<Rigidbody>()).ToArray();
             HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
             List<(BoxCollider, BoxCollider, Vector3)> started = new List<(BoxCollider, BoxCollider, Vector3)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     BoxCollider a = colliders[i], b = colliders[j];
-                    Rigidbody bodyA = a.GetComponent<Rigidbody>(), bodyB = b.GetComponent<Rigidbody>();
+                    Rigidbody bodyA = bodies[i], bodyB = bodies[j];
                     bool moving = a.isTrigger || b.isTrigger ? bodyA != null || bodyB != null
                         : (bodyA != null && !bodyA.isKinematic) || (bodyB != null && !bodyB.isKinematic);
                     if (moving && Overlap(a, b, out Vector3 point) && overlapping.Add((a, b)) && !contacts.Contains((a, b)))
