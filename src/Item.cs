@@ -39,8 +39,10 @@ public class Item : MonoBehaviour
             
             pStats.StaminaChange(staminaValue);
             pStats.PoopAmmoChange(poopAmmo);
-            // Hides only the graphics, so the sound and particles can still play.
+            // Hides only the graphics, so the sound and particles can still play, and turns off the
+            // trigger so the item is taken once.
             itemGrafx.SetActive(false);
+            GetComponent<Collider>().enabled = false;
             pickUpSound.Play();
             pickupEffect.Play();
         }

@@ -51,11 +51,11 @@ public class Player_Movement : MonoBehaviour
             poopPosition = poopPlace.transform.position;
 
             //constant force of gravity
-            rb.AddForce(Vector3.up * antiGravity, ForceMode.Force);
+            rb.AddForce(Vector3.up * antiGravity * Time.deltaTime, ForceMode.Impulse);
 
             if (Up)
             {
-                rb.AddForce(Vector3.up * force, ForceMode.Acceleration);
+                rb.AddForce(Vector3.up * force * Time.deltaTime, ForceMode.VelocityChange);
                 pMaster.CallPlayerFlappingEvent();
                 // Flapping costs 0.1 stamina per frame for each direction pressed, so the drain
                 // grows with frame rate.
@@ -63,7 +63,7 @@ public class Player_Movement : MonoBehaviour
             }
             if (forward)
             {
-                rb.AddForce(Vector3.right * force, ForceMode.Acceleration);
+                rb.AddForce(Vector3.right * force * Time.deltaTime, ForceMode.VelocityChange);
                 DrainStamina(.1f);
                 pMaster.CallPlayerFlappingEvent();
             }
@@ -75,11 +75,11 @@ public class Player_Movement : MonoBehaviour
 
             if (Down)
             {
-                rb.AddForce(Vector3.up * -1 * force, ForceMode.Acceleration);
+                rb.AddForce(Vector3.up * -1 * force * Time.deltaTime, ForceMode.VelocityChange);
             }
             if (back)
             {
-                rb.AddForce(Vector3.right * -1 * force, ForceMode.Acceleration);
+                rb.AddForce(Vector3.right * -1 * force * Time.deltaTime, ForceMode.VelocityChange);
             }
 
             if (pooping)

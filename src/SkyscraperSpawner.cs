@@ -8,6 +8,7 @@ public class SkyscraperSpawner : MonoBehaviour
 	public static float speed = 10f;
     void Start()
     {
+		speed = 10f;
 		StartCoroutine(SpawnSkyscrapers());
     }
 

@@ -169,13 +169,19 @@ public class GameTests : IDisposable
         StartPlay();
         Stats.stamina = 90;
         Stats.poopLeft = 18;
-        Spawn("Item", -20, 0);
+        GameObject item = Spawn("Item", -20, 0);
         string pickup = Play("");
         Assert.Equal((100f, 20), (Stats.stamina, Stats.poopLeft));
         Assert.Contains("sound: pickup", pickup);
         Assert.Contains("particles: Item", pickup);
         Assert.Contains("taken", pickup);
         Assert.Contains("label \"5\" brown (-180.0, 180.0), label \"30\" blue (-180.0, 150.0)", pickup);
+        Stats.stamina = 50;
+        Bird.position = new Vector3(-20, 5, 0);
+        Play("");
+        Bird.position = item.transform.position;
+        Assert.DoesNotContain("sound: pickup", Play(""));
+        Assert.Equal(50, Stats.stamina, 1);
         Assert.DoesNotContain("label", Play("x121"));
     }
 
@@ -248,10 +254,12 @@ public class GameTests : IDisposable
         Assert.Contains("score too low", over);
         Assert.Contains("panels: Game over", over);
         Assert.Equal(0, Time.timeScale);
+        SkyscraperSpawner.speed = 20;
         Assert.Contains("== Play == ", Play("click Play again"));
         Assert.Equal(1, Time.timeScale);
         Bird.position = new Vector3(-20, -20.6f, 0);
         Play("");
+        Assert.InRange(SkyscraperSpawner.speed, 10, 11);
         Assert.Contains("== Title Scene ==", Play("click Main menu"));
     }
 

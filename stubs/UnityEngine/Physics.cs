@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse }
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public class Rigidbody : Component
     {
@@ -17,7 +17,9 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Impulse)
+            if (mode == ForceMode.VelocityChange)
+                impulse += force;
+            else if (mode == ForceMode.Impulse)
                 impulse += force * (1 / mass);
             else
                 acceleration += mode == ForceMode.Force ? force * (1 / mass) : force;
@@ -27,6 +29,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
+        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
@@ -66,7 +69,7 @@ namespace UnityEngine
                 body.acceleration = body.impulse = default;
             }
 
-            BoxCollider[] colliders = Object.FindObjectsOfType<BoxCollider>();
+            BoxCollider[] colliders = Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled).ToArray();
             Rigidbody[] bodies = colliders.Select(c => c.GetComponent<Rigidbody>()).ToArray();
             HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
             List<(BoxCollider, BoxCollider, Vector3)> started = new List<(BoxCollider, BoxCollider, Vector3)>();
