@@ -48,8 +48,8 @@ public class Display_HiScores : MonoBehaviour
     {
         float templateHeight = 65f;
         Transform entryTransform = Instantiate(entryTemplate, container);
-        RectTransform entryRectTranform = entryTransform.GetComponent<RectTransform>();
-        entryRectTranform.anchoredPosition = new Vector2(0, -templateHeight * transformList.Count);
+        RectTransform entryRectTransform = entryTransform.GetComponent<RectTransform>();
+        entryRectTransform.anchoredPosition = new Vector2(0, -templateHeight * transformList.Count);
         entryTransform.gameObject.SetActive(true);
 
         // Rank comes from the rows already made, so entries must be added in sorted order.

@@ -10,7 +10,7 @@ public class Player_Animations : MonoBehaviour
     /// </summary>
     private void OnEnable() 
     {        
-        SetInitialRefernces();
+        SetInitialReferences();
 
         pMaster.PlayerFlappingEvent += PlayFlapAnimation;
         pMaster.PlayerNotFlappingEvent += StopFlapAnimation;
@@ -28,7 +28,7 @@ public class Player_Animations : MonoBehaviour
         myAnim.SetBool("Flapping", false);
     }
 
-    private void SetInitialRefernces()
+    private void SetInitialReferences()
     {
         // Uses the first Animator found on this object or its children.
         myAnim = GetComponentInChildren<Animator>();

@@ -7,7 +7,7 @@ public class Player_Pooper : MonoBehaviour
 
     private void OnEnable()
     {
-		SetInitialRefernces();
+		SetInitialReferences();
 		// The handler is removed in OnDisable by an equal delegate, so enable and disable stay
 		// paired.
 		pMaster.PlayerPoopEvent += new Player_Master.GeneralEventHandler(PlayPoopEffect);
@@ -24,7 +24,7 @@ public class Player_Pooper : MonoBehaviour
 		GetComponent<ParticleSystem>().Play();
 	}
 
-	private void SetInitialRefernces()
+	private void SetInitialReferences()
     {
 		pMaster = Player_Master.instance;
 	}
