@@ -59,7 +59,7 @@ public class Player_Sounds : MonoBehaviour
 	{
 		while(true)
 		{
-			yield return new WaitForSeconds((5));
+			yield return new WaitForSeconds(5);
 			// With the upper bound excluded this yields 1 to 99, so values 91 to 99 give roughly a
 			// 9% chance every five seconds.
 			var chance = Random.Range(1, 100);

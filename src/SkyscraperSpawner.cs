@@ -23,7 +23,7 @@ public class SkyscraperSpawner : MonoBehaviour
 		{
 			Instantiate(prefabs[Random.Range(0, prefabs.Length)], new Vector3(26, Random.Range(-20, -12), 11), Quaternion.Euler(-90, 0, 0));
 			// The int range 1 to 3 gives a one-in-three chance to add 1 to speed each spawn.
-			if((Random.Range(1, 4)) == 1)
+			if(Random.Range(1, 4) == 1)
 			{
 				speed += 1;
 			}

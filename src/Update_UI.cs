@@ -52,10 +52,10 @@ public class Update_UI : MonoBehaviour
     private void DisplayHitScores(int staminaChange, int poopChange)
     {
         GameObject poopHitScore = Instantiate(hitScorePrefab, scoreDisplayCanvas.transform);
-        SetupHitScore(poopHitScore, poopChange, Constants.COLOR_POOP, poopLeft.transform.position + (Vector3.right * 120), true, new Vector3(1,1,1));
+        SetupHitScore(poopHitScore, poopChange, Constants.COLOR_POOP, poopLeft.transform.position + (Vector3.right * 120), true, Vector3.one);
 
         GameObject staminaHitScore = Instantiate(hitScorePrefab, scoreDisplayCanvas.transform);
-        SetupHitScore(staminaHitScore, staminaChange, Constants.COLOR_BLUE, staminaLeft.transform.position + (Vector3.right * 120), true, new Vector3(1, 1, 1));
+        SetupHitScore(staminaHitScore, staminaChange, Constants.COLOR_BLUE, staminaLeft.transform.position + (Vector3.right * 120), true, Vector3.one);
     }
 
     private void SetupHitScore(GameObject hitScoreObject, int score, Color color, Vector3 spawnPosition, bool isMoving, Vector3 scale)

@@ -106,7 +106,7 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Vector3 eulerAngles;
-        public Vector3 localScale = new Vector3(1, 1, 1);
+        public Vector3 localScale = Vector3.one;
         [NonSerialized] Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
