@@ -26,11 +26,11 @@ public class Update_UI : MonoBehaviour
     private void SetInitialReferences()
     {
         Canvas[] canvasesInScene = FindObjectsOfType<Canvas>();
-        foreach(Canvas x in canvasesInScene)
+        foreach(Canvas thisCanvas in canvasesInScene)
         {
-            if(x.renderMode == RenderMode.ScreenSpaceOverlay)
+            if(thisCanvas.renderMode == RenderMode.ScreenSpaceOverlay)
             {
-                scoreDisplayCanvas = x;
+                scoreDisplayCanvas = thisCanvas;
                 break;
             }
         }
